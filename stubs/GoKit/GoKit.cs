@@ -12,7 +12,8 @@ public enum GoEaseType { Linear, QuadOut, BackIn, BackOut, ElasticOut, Spring }
 public static class Go
 {
 	static List<GoTweenBase> running = new List<GoTweenBase>();
-	static GoUpdater updater;
+	// The updater's GameObject is tested, as a scene load marks the objects destroyed.
+	static GameObject updater;
 
 	// The tween starts at once: it takes its start values now and advances from the next update.
 	public static GoTween to(object target, float duration, GoTweenConfig config) {
@@ -24,7 +25,8 @@ public static class Go
 
 	internal static void add(GoTweenBase tween) {
 		if(!updater) {
-			updater = new GameObject("GoKit").AddComponent<GoUpdater>();
+			updater = new GameObject("GoKit");
+			updater.AddComponent<GoUpdater>();
 		}
 		if(!running.Contains(tween)) {
 			running.Add(tween);

@@ -80,6 +80,7 @@ namespace UnityEngine
 		{
 			Clear ();
 			sceneName = scene;
+			Debug.Log ("scene: " + scene);
 			if (!builders.TryGetValue (scene, out Action build)) {
 				Debug.Log ("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
 				return;
@@ -442,7 +443,11 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> ints = new Dictionary<string, int> ();
 
 		public static int GetInt (string key, int defaultValue = 0) => ints.TryGetValue (key, out int v) ? v : defaultValue;
-		public static void SetInt (string key, int value) => ints[key] = value;
+		public static void SetInt (string key, int value)
+		{
+			ints[key] = value;
+			Debug.Log ("prefs: " + key + " = " + value);
+		}
 		public static void DeleteAll () => ints.Clear ();
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public virtual string name { get => objectName; set => objectName = value; }
 
-		static bool IsNull (Object o) => (object)o == null || o.destroyed;
+		static bool IsNull (Object o) => (object)o == null || o.destroyed || o is Component c && c.owner.destroyed;
 
 		public static implicit operator bool (Object o) => !IsNull (o);
 		public static bool operator == (Object a, Object b) => IsNull (a) ? IsNull (b) : (object)a == (object)b;
@@ -168,6 +168,9 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
+
+		public int childCount => children.Count;
+		public Transform GetChild (int index) => children[index];
 
 		/// A direct child by its name, inactive ones included.
 		public Transform Find (string name) => children.Find (c => c.name == name);
