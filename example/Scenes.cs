@@ -87,7 +87,7 @@ public static class Scenes
 	/// What every scene has: the analytics, the back key and the sound effects.
 	static void Common ()
 	{
-		Add<CGoogleAnalytics> (Obj ("GoogleAnalytics"), ga => { ga.profileId = "UA-0000000-1"; ga.appname = "Crocco Truck"; ga.appversion = "1.0"; });
+		Add<CGoogleAnalytics> (Obj ("GoogleAnalytics"), ga => { ga.profileId = "UA-0000000-1"; ga.appname = "game"; ga.appversion = "1.0"; });
 		Add<Common> (GameObject.Find ("sceneManager"));
 		Add<EventSystem> (Obj ("EventSystem"));
 		Add<AudioSource> (Obj ("se", Obj ("sound")));
