@@ -4,32 +4,23 @@
  * fetched: a load succeeds at once, and every step writes one line to the log.
  */
 using System;
-using System.Collections.Generic;
 using GoogleMobileAds.Api;
 
 
 namespace GoogleMobileAds.Api
 {
+	// A request carries nothing here: the stand-in's loads always succeed.
 	public class AdRequest
 	{
-		public List<string> TestDevices { get; } = new List<string>();
-		public List<string> Keywords { get; } = new List<string>();
-		public Gender? Gender { get; private set; }
-		public DateTime? Birthday { get; private set; }
-		public bool? TagForChildDirectedTreatment { get; private set; }
-		public Dictionary<string, string> Extras { get; } = new Dictionary<string, string>();
-
 		public class Builder
 		{
-			AdRequest request = new AdRequest();
-
-			public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
-			public Builder AddKeyword(string keyword) { request.Keywords.Add(keyword); return this; }
-			public Builder SetGender(Gender gender) { request.Gender = gender; return this; }
-			public Builder SetBirthday(DateTime birthday) { request.Birthday = birthday; return this; }
-			public Builder TagForChildDirectedTreatment(bool tag) { request.TagForChildDirectedTreatment = tag; return this; }
-			public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
-			public AdRequest Build() { return request; }
+			public Builder AddTestDevice(string deviceId) { return this; }
+			public Builder AddKeyword(string keyword) { return this; }
+			public Builder SetGender(Gender gender) { return this; }
+			public Builder SetBirthday(DateTime birthday) { return this; }
+			public Builder TagForChildDirectedTreatment(bool tag) { return this; }
+			public Builder AddExtra(string key, string value) { return this; }
+			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 
