@@ -35,10 +35,12 @@ namespace UnityEngine
 		/// Every line written by Debug.Log and the stand-ins, in order.
 		public static readonly List<string> log = new List<string> ();
 
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string operatingSystem = "Android OS 9 / API-28";
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		public static RuntimePlatform platform;
+		public static string operatingSystem;
+		public static SystemLanguage systemLanguage;
 		public static int screenWidth = 1280, screenHeight = 720;
+
+		static Host () => Reset ();
 
 		public static Vector3 acceleration;
 		public static float horizontal;
@@ -56,6 +58,9 @@ namespace UnityEngine
 			sceneName = "";
 			Time.now = Time.real = fixedTime = 0;
 			Time.timeScale = 1;
+			platform = RuntimePlatform.Android;
+			operatingSystem = "Android OS 9 / API-28";
+			systemLanguage = SystemLanguage.English;
 			Physics2D.gravity = new Vector2 (0, -9.81f);
 			acceleration = Vector3.zero;
 			horizontal = 0;

@@ -105,8 +105,10 @@ namespace UnityEngine
 
 	public class AudioSource : Component
 	{
+		float level = 1f;
+
 		public AudioClip clip;
-		public float volume = 1f;
+		public float volume { get => level; set => level = Math.Clamp (value, 0f, 1f); }
 		public float pitch = 1f;
 
 		public void Play () => Played (clip);
