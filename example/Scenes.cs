@@ -215,6 +215,7 @@ public static class Scenes
 			s.btnRsSelect = Button ("btnRsSelect", center);
 			s.btnRsRetry = Button ("btnRsRetry", center);
 			s.btnRsNext = Button ("btnRsNext", center);
+			s.btnRsNext.SetActive (n < 20); // the ending has no next stage
 			s.cvRsLeft = left;
 			s.btnSNS1 = Button ("btnSNS1", left);
 			s.btnSNS2 = Button ("btnSNS2", left);
