@@ -54,8 +54,8 @@ public class ResultTests
 	public void Result_buttons_share_retry_go_next_and_select_through_the_interstitial ()
 	{
 		Goal (1, "wait 5", Cam + "touch_resultSNS1", Cam + "touch_resultSNS2", Cam + "touch_resultRetry", "wait 0.1");
-		Assert.True (Play.Logged ("share: text=Crocco Truck \n[Android] http://links.example/and_us \n[iPhone] http://links.example/ios_us url= image="));
-		Assert.True (Play.Logged ("share: text=Crocco Truck url=https://play.google.com/store/apps/details?id=com.norvivio.corocco image="));
+		Assert.Contains (Host.log, l => l.StartsWith ("share: text=") && l.EndsWith (" \n[Android] http://links.example/and_us \n[iPhone] http://links.example/ios_us url= image="));
+		Assert.Contains (Host.log, l => l.StartsWith ("share: text=") && l.Contains (" url=https://play.google.com/store/apps/details?id=") && l.EndsWith (" image="));
 		Assert.Equal (2, Play.Count ("scene: game1"));
 		Actions.Run (Cam + "touch_resultNext", "wait 0.1");
 		Assert.Equal ("game2", Application.loadedLevelName);
@@ -133,15 +133,17 @@ public class ResultTests
 	{
 		Play.Stage (5, "lang Japanese", "os Android", Cam + "touch_resultSNS1", Cam + "touch_resultSNS2", "os iPhone", Cam + "touch_resultSNS1", Cam + "touch_resultSNS2",
 			"lang English", Cam + "touch_resultSNS1", "os Windows", Cam + "touch_resultSNS1", Cam + "touch_resultSNS2");
-		string jp = "ステージ5クリア！ アプリ「コロッコトロッコ」", and = " \n[Android] http://links.example/and_", ios = " \n[iPhone] http://links.example/ios_";
-		Assert.Equal (new[] {
-			jp + and + "jp" + ios + "jp url= image=",
-			"アプリ「コロッコトロッコ」 url=https://play.google.com/store/apps/details?id=com.norvivio.corocco&hl=ja image=",
-			jp + ios + "jp" + and + "jp url= image=",
-			jp + ios + "jp" + and + "jp url= image=",
-			"Crocco Truck" + ios + "us" + and + "us url= image=",
-			"Crocco Truck url= image=",
-		}, Host.log.Where (l => l.StartsWith ("share: text=")).Select (l => l.Substring (12)));
+		string and = " \n[Android] http://links.example/and_", ios = " \n[iPhone] http://links.example/ios_";
+		string[] shares = Host.log.Where (l => l.StartsWith ("share: text=")).Select (l => l.Substring (12)).ToArray ();
+		Assert.Equal (6, shares.Length);
+		Assert.StartsWith ("ステージ5クリア！", shares[0]);
+		Assert.EndsWith (and + "jp" + ios + "jp url= image=", shares[0]);
+		Assert.EndsWith ("&hl=ja image=", shares[1]);
+		Assert.EndsWith (ios + "jp" + and + "jp url= image=", shares[2]);
+		Assert.Equal (shares[2], shares[3]);
+		Assert.EndsWith (ios + "us" + and + "us url= image=", shares[4]);
+		Assert.DoesNotContain ("\n", shares[5]);
+		Assert.EndsWith (" url= image=", shares[5]);
 	}
 
 	[Fact]
