@@ -340,20 +340,22 @@ namespace UnityEngine
 			Safe (() => SendMessage (b, "OnTrigger" + phase + "2D", a.GetComponent<Collider2D> (), true, false));
 		}
 
-		/// A tap at a screen point: a touch that begins (and a mouse button that goes down) in one
-		/// frame and ends in the next.
+		/// A tap at a screen point: the mouse button goes down in one frame and up in the next, and
+		/// on a phone a touch begins and ends with it.
 		public static void Tap (float x, float y)
 		{
+			bool phone = platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 			mousePosition = new Vector3 (x, y, 0);
-			touches.Add (new Touch { position = mousePosition, phase = TouchPhase.Began });
 			mouseDown = true;
-			Frame ();
-			touches[0] = new Touch { position = mousePosition, phase = TouchPhase.Ended };
-			mouseDown = false;
-			mouseUp = true;
-			Frame ();
-			touches.Clear ();
-			mouseUp = false;
+			for (int i = 0; i < 2; i++) {
+				if (phone) {
+					touches.Add (new Touch { position = mousePosition, phase = i == 0 ? TouchPhase.Began : TouchPhase.Ended });
+				}
+				Frame ();
+				touches.Clear ();
+				mouseDown = false;
+				mouseUp = i == 0;
+			}
 		}
 	}
 
