@@ -38,13 +38,6 @@ public class CharacterTests
 		Actions.Run (actions);
 	}
 
-	static string Played (string source, params string[] actions)
-	{
-		int n = Host.log.Count;
-		Actions.Run (actions);
-		return string.Join ("|", Host.log.Skip (n).Where (l => l.StartsWith ("sound: " + source + " ")).Select (l => l.Substring (l.IndexOf (" plays ") + 7)));
-	}
-
 	[Fact]
 	public void Tilt_steers_on_a_phone_the_arrow_keys_elsewhere_and_taps_reach_the_camera ()
 	{
@@ -92,16 +85,16 @@ public class CharacterTests
 	{
 		Play.Stage (1);
 		Animator a = Play.Get<Animator> ("box/corocco/corocco");
-		Assert.Equal ("", Played ("seCorocco", "move box/corocco 0 3", "wait 0.1", "move box/corocco 0 0.5", "wait 1.1"));
-		Assert.Equal ("v0_1 at volume 1.00", Played ("seCorocco", "move box/corocco 0 3", "wait 0.1"));
-		Assert.Equal ("", Played ("seCorocco", "move box/corocco 0 0.5", "wait 0.5", "move box/corocco 0 3", "wait 0.1"));
+		Assert.Equal ("", Play.Played ("seCorocco", "move box/corocco 0 3", "wait 0.1", "move box/corocco 0 0.5", "wait 1.1"));
+		Assert.Equal ("v0_1 at volume 1.00", Play.Played ("seCorocco", "move box/corocco 0 3", "wait 0.1"));
+		Assert.Equal ("", Play.Played ("seCorocco", "move box/corocco 0 0.5", "wait 0.5", "move box/corocco 0 3", "wait 0.1"));
 		Assert.Equal (new[] { "evtJump", "evtJump", "evtJump" }, a.triggers);
-		Assert.Equal ("v0_0_1 at volume 0.50", Played ("seCorocco", "hit box/corocco box/wood 5"));
+		Assert.Equal ("v0_0_1 at volume 0.50", Play.Played ("seCorocco", "hit box/corocco box/wood 5"));
 		Assert.Contains ("evtHit", a.triggers);
 		Play.Obj ("box/wood").tag = "coroccoRetrySe";
-		Assert.Equal ("s11_1 at volume 1.00", Played ("se", "hit box/corocco box/wood 1", "hit box/corocco box/wood 1"));
+		Assert.Equal ("s11_1 at volume 1.00", Play.Played ("se", "hit box/corocco box/wood 1", "hit box/corocco box/wood 1"));
 		Assert.True (Play.Obj ("canvasRoot/btnRetry").activeSelf);
-		Assert.Equal ("s11 at volume 1.00", Played ("se", "move box/corocco 0 -31", "wait 3.1"));
+		Assert.Equal ("s11 at volume 1.00", Play.Played ("se", "move box/corocco 0 -31", "wait 3.1"));
 		Assert.Equal (1, Play.Count ("scene: game1"));
 		Actions.Run ("wait 0.2");
 		Assert.Equal (2, Play.Count ("scene: game1"));
@@ -112,11 +105,11 @@ public class CharacterTests
 	{
 		Play.Stage (1);
 		Assert.False (Play.Get<Collider2D> ("box/star1").enabled);
-		Assert.Equal ("s4_0 at volume 1.00", Played ("se", "hit box/star1 box/corocco 5", "wait 0.1"));
+		Assert.Equal ("s4_0 at volume 1.00", Play.Played ("se", "hit box/star1 box/corocco 5", "wait 0.1"));
 		Assert.Null (GameObject.Find ("box/star1/ball"));
 		Assert.True (Play.Get<Collider2D> ("box/star1").enabled);
 		Assert.Equal (0, Index.nowGameStarN);
-		Assert.Equal ("s4_1 at volume 1.00", Played ("se", "hit box/star1 box/corocco 5", "wait 0.1"));
+		Assert.Equal ("s4_1 at volume 1.00", Play.Played ("se", "hit box/star1 box/corocco 5", "wait 0.1"));
 		Assert.Equal (1, Index.nowGameStarN);
 		Assert.Null (GameObject.Find ("box/star1"));
 		Assert.Contains ("evtGlad", Play.Get<Animator> ("box/corocco/corocco").triggers);
@@ -144,8 +137,8 @@ public class CharacterTests
 	public void Norio_cries_when_he_jumps_and_when_hit_brings_the_truck_into_view_on_Croccos_contact_and_shows_retry ()
 	{
 		Play.Stage (1, "wait 0.5");
-		Assert.Equal ("v1_0 at volume 1.00", Played ("se", "move box/norio 4 5", "wait 0.1", "move box/norio 4 0.6", "wait 0.5"));
-		Assert.Equal ("v1_1 at volume 1.00", Played ("se", "hit box/norio/norio_head box/corocco 4", "wait 3"));
+		Assert.Equal ("v1_0 at volume 1.00", Play.Played ("se", "move box/norio 4 5", "wait 0.1", "move box/norio 4 0.6", "wait 0.5"));
+		Assert.Equal ("v1_1 at volume 1.00", Play.Played ("se", "hit box/norio/norio_head box/corocco 4", "wait 3"));
 		Assert.Equal (new[] { "evtJump", "evtHit" }, Play.Get<Animator> ("box/norio/norio_head").triggers);
 		Assert.Equal (new Vector3 (4, 0.5f, -10), Pos ("Main Camera"), new Near ());
 		Play.Obj ("box/wood").tag = "norioRetry";
@@ -173,7 +166,7 @@ public class CharacterTests
 	public void Crocco_s_voice_depends_on_what_it_hits ()
 	{
 		Play.Stage (1);
-		string Voice (string other, float speed) => Played ("seCorocco", "hit box/corocco " + other + " " + speed);
+		string Voice (string other, float speed) => Play.Played ("seCorocco", "hit box/corocco " + other + " " + speed);
 		Assert.Equal ("v0_0_0 at volume 0.50", Voice ("box/norio/norio_head", 5));
 		Assert.Equal ("v0_0_0 at volume 1.00", Voice ("box/torocco", 9));
 		Assert.Equal ("", Voice ("box/boyonbo", 9));

@@ -4,13 +4,6 @@ using Xunit;
 
 public class GimmickTests
 {
-	static string Played (string source, params string[] actions)
-	{
-		int n = Host.log.Count;
-		Actions.Run (actions);
-		return string.Join ("|", Host.log.Skip (n).Where (l => l.StartsWith ("sound: " + source + " ")).Select (l => l.Substring (l.IndexOf (" plays ") + 7)));
-	}
-
 	[Fact]
 	public void The_lift_rises_to_its_top_waits_there_then_goes_down ()
 	{
@@ -29,10 +22,10 @@ public class GimmickTests
 	public void The_bouncer_throws_what_hits_it_up_once_per_tenth_of_a_second ()
 	{
 		Play.Stage (1);
-		Assert.Equal ("s5 at volume 1.00", Played ("se", "hit box/boyonbo box/corocco 5", "hit box/boyonbo box/corocco 5", "wait 0.05"));
+		Assert.Equal ("s5 at volume 1.00", Play.Played ("se", "hit box/boyonbo box/corocco 5", "hit box/boyonbo box/corocco 5", "wait 0.05"));
 		Assert.Equal (8f, Play.Get<Rigidbody2D> ("box/corocco").velocity.y, 2);
 		Assert.Equal (new[] { "evtUp" }, Play.Get<Animator> ("box/boyonbo").triggers);
-		Assert.Equal ("s5 at volume 1.00", Played ("se", "wait 0.1", "hit box/boyonbo box/corocco 5"));
+		Assert.Equal ("s5 at volume 1.00", Play.Played ("se", "wait 0.1", "hit box/boyonbo box/corocco 5"));
 	}
 
 	[Fact]
@@ -48,7 +41,7 @@ public class GimmickTests
 	{
 		Play.Stage (1);
 		Assert.False (GameObject.Find ("box/machine/glass"));
-		Assert.Equal ("s8 at volume 1.00", Played ("se", "enter box/machine/machine_in box/corocco", "wait 0.4"));
+		Assert.Equal ("s8 at volume 1.00", Play.Played ("se", "enter box/machine/machine_in box/corocco", "wait 0.4"));
 		Assert.True (Play.Obj ("box/machine/glass").activeSelf);
 		Assert.Contains ("evtJump", Play.Get<Animator> ("box/corocco/corocco").triggers);
 		Assert.True (Play.Logged ("sound: machine plays machine"));
@@ -61,26 +54,26 @@ public class GimmickTests
 	public void The_snowball_sticks_to_Crocco_adds_force_and_changes_its_voice ()
 	{
 		Play.Stage (1);
-		Assert.Equal ("s10 at volume 1.00", Played ("se", "hit box/snow box/corocco 3", "wait 1.1"));
+		Assert.Equal ("s10 at volume 1.00", Play.Played ("se", "hit box/snow box/corocco 3", "wait 1.1"));
 		Host.Contact (Play.Obj ("box/snow"), Play.Obj ("box/corocco"), Vector2.zero, "Stay");
 		Assert.Equal ("corocco", Play.Obj ("box/corocco/snow").transform.parent.name);
 		Assert.Equal (42f + 10f / 30f, Play.Get<CharaController> ("box/corocco").plusForce, 4);
-		Assert.Equal ("v0_0_0 at volume 0.50", Played ("seCorocco", "hit box/corocco box/wood 5"));
+		Assert.Equal ("v0_0_0 at volume 0.50", Play.Played ("seCorocco", "hit box/corocco box/wood 5"));
 	}
 
 	[Fact]
 	public void Objects_sound_by_speed_when_hit_by_anything_but_Crocco ()
 	{
 		Play.Stage (1);
-		Assert.Equal ("s9_1 at volume 0.50", Played ("seObj", "hit box/wood box/corocco 9", "hit box/wood box/torocco 4.6"));
-		Assert.Equal ("s9_1 at volume 1.00", Played ("seObj", "wait 0.1", "hit box/wood box/torocco 20"));
+		Assert.Equal ("s9_1 at volume 0.50", Play.Played ("seObj", "hit box/wood box/corocco 9", "hit box/wood box/torocco 4.6"));
+		Assert.Equal ("s9_1 at volume 1.00", Play.Played ("seObj", "wait 0.1", "hit box/wood box/torocco 20"));
 	}
 
 	[Fact]
 	public void Object_sounds_keep_a_gap_of_0_04_seconds ()
 	{
 		Play.Stage (1);
-		Assert.Equal ("s9_1 at volume 0.50|s9_1 at volume 0.25", Played ("seObj", "hit box/wood box/torocco 4.6", "wait 0.03", "hit box/wood box/torocco 7", "wait 0.02", "hit box/wood box/torocco 3.4"));
+		Assert.Equal ("s9_1 at volume 0.50|s9_1 at volume 0.25", Play.Played ("seObj", "hit box/wood box/torocco 4.6", "wait 0.03", "hit box/wood box/torocco 7", "wait 0.02", "hit box/wood box/torocco 3.4"));
 	}
 
 	[Fact]

@@ -40,5 +40,13 @@ public static class Play
 
 	public static bool Logged (string text) => Host.log.Any (l => l.Contains (text));
 
+	/// The clips that a sound source plays during the actions, joined by "|".
+	public static string Played (string source, params string[] actions)
+	{
+		int n = Host.log.Count;
+		Actions.Run (actions);
+		return string.Join ("|", Host.log.Skip (n).Where (l => l.StartsWith ("sound: " + source + " ")).Select (l => l.Substring (l.IndexOf (" plays ") + 7)));
+	}
+
 	public static int Count (string text) => Host.log.Count (l => l.Contains (text));
 }
