@@ -15,7 +15,7 @@ public static class Actions
 			foreach (Match m in Regex.Matches (line, "\"([^\"]*)\"|(\\S+)")) {
 				w.Add (m.Groups[1].Success ? m.Groups[1].Value : m.Value);
 			}
-			if (w.Count > 0 && !w[0].StartsWith ("#") && !Do (w)) {
+			if (w.Count > 0 && !w[0].StartsWith ("#") && !Known (w)) {
 				Debug.Log ("unknown action: " + line);
 			}
 			GameObject canvas = GameObject.Find ("canvasRoot");
@@ -40,6 +40,15 @@ public static class Actions
 			}
 		}
 		return string.Join (" ", names);
+	}
+
+	static bool Known (List<string> w)
+	{
+		try {
+			return Do (w);
+		} catch (FormatException) {
+			return false;
+		}
 	}
 
 	static float F (string s) => float.Parse (s, CultureInfo.InvariantCulture);

@@ -426,7 +426,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, LeftArrow, RightArrow }
+	public enum KeyCode { Escape, LeftArrow, RightArrow }
 
 	public static class Input
 	{

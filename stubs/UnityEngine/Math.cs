@@ -11,7 +11,6 @@ namespace UnityEngine
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero => new Vector2 (0, 0);
-		public static Vector2 one => new Vector2 (1, 1);
 		public static Vector2 up => new Vector2 (0, 1);
 		public static Vector2 right => new Vector2 (1, 0);
 
@@ -27,8 +26,6 @@ namespace UnityEngine
 
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0);
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
-
-		public override string ToString () => $"({x:0.00}, {y:0.00})";
 	}
 
 	public struct Vector3
@@ -57,8 +54,6 @@ namespace UnityEngine
 
 		internal static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		internal static Vector3 Divide (Vector3 a, Vector3 b) => new Vector3 (b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-
-		public override string ToString () => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion
@@ -92,8 +87,6 @@ namespace UnityEngine
 		}
 
 		internal Quaternion inverse => new Quaternion (-x, -y, -z, w);
-
-		public override string ToString () => $"({x:0.000}, {y:0.000}, {z:0.000}, {w:0.000})";
 	}
 
 	public static class Mathf
@@ -108,8 +101,6 @@ namespace UnityEngine
 		public Color (float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color white => new Color (1, 1, 1, 1);
-
-		public override string ToString () => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
 	}
 
 	public struct Rect

@@ -9,13 +9,11 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		internal Vector2 force;
-		internal float torque;
+		internal float torque, angularVelocity;
 
 		public Vector2 velocity;
-		public float angularVelocity;
 		public bool isKinematic;
 		public float gravityScale = 1f;
-		public float mass = 1f;
 
 		public void AddForce (Vector2 force) => this.force += force;
 		public void AddTorque (float torque) => this.torque += torque;
@@ -35,7 +33,6 @@ namespace UnityEngine
 	public struct JointMotor2D
 	{
 		public float motorSpeed;
-		public float maxMotorTorque;
 	}
 
 	/// With useMotor it turns its body at motorSpeed degrees a second, positive speed clockwise.
@@ -103,8 +100,8 @@ namespace UnityEngine
 				Rigidbody2D body = g.rigidbody2D;
 				if (body != null) {
 					if (!body.isKinematic) {
-						body.velocity += (body.force / body.mass + gravity * body.gravityScale) * dt;
-						body.angularVelocity += body.torque / body.mass * dt;
+						body.velocity += (body.force + gravity * body.gravityScale) * dt;
+						body.angularVelocity += body.torque * dt;
 						t.position += (Vector3)(body.velocity * dt);
 						t.localRotation = Quaternion.Euler (0, 0, body.angularVelocity * dt) * t.localRotation;
 					}
