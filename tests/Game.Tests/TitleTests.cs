@@ -23,6 +23,21 @@ public class TitleTests
 
 	static string Shown () => Host.log.Last (l => l.StartsWith ("screen: ")).Substring (8);
 
+	/// Help hides the banner until OK, and the sound button turns the sound off and saves it.
+	static void HelpThenSoundOff ()
+	{
+		Actions.Run (M ("touch_menuHelp"));
+		Assert.True (Banner ("hidden") > 0);
+		Assert.True (Play.Logged ("appview Help"));
+		Assert.Contains ("helpBase", Shown ());
+		Actions.Run (M ("touch_helpOk"));
+		Assert.Equal (2, Banner ("shown"));
+		Assert.DoesNotContain ("helpBase", Shown ());
+		Actions.Run (M ("touch_menuSound"));
+		Assert.True (Play.Logged ("prefs: isSoundN = 0"));
+		Assert.Equal ("sound_off", Sprite ("btnRsSound"));
+	}
+
 	static void Title (params int[] prefs)
 	{
 		Play.Start ("title");
@@ -59,16 +74,7 @@ public class TitleTests
 		Actions.Run (M ("touch_menu"));
 		Assert.Equal (0, Time.timeScale);
 		Assert.Equal ("scrollPanel[btnBox] menuBase[btnRsSound] menuBg btnGame btnReview", Shown ());
-		Actions.Run (M ("touch_menuHelp"));
-		Assert.True (Banner ("hidden") > 0);
-		Assert.True (Play.Logged ("appview Help"));
-		Assert.Contains ("helpBase", Shown ());
-		Actions.Run (M ("touch_helpOk"));
-		Assert.Equal (2, Banner ("shown"));
-		Assert.DoesNotContain ("helpBase", Shown ());
-		Actions.Run (M ("touch_menuSound"));
-		Assert.True (Play.Logged ("prefs: isSoundN = 0"));
-		Assert.Equal ("sound_off", Sprite ("btnRsSound"));
+		HelpThenSoundOff ();
 		int beeps = Play.Count ("sound: se plays");
 		Actions.Run (M ("touch_menuClose"));
 		Assert.Equal (1, Time.timeScale);
@@ -106,16 +112,7 @@ public class TitleTests
 		Assert.Equal ("btnMenu menuBase[btnRsSound] menuBg", Shown ());
 		Assert.True (Banner ("shown") > 0);
 		Assert.Equal (0, Bgm ());
-		Actions.Run (M ("touch_menuHelp"));
-		Assert.True (Banner ("hidden") > 0);
-		Assert.True (Play.Logged ("appview Help"));
-		Assert.Contains ("helpBase", Shown ());
-		Actions.Run (M ("touch_helpOk"));
-		Assert.Equal (2, Banner ("shown"));
-		Assert.DoesNotContain ("helpBase", Shown ());
-		Actions.Run (M ("touch_menuSound"));
-		Assert.True (Play.Logged ("prefs: isSoundN = 0"));
-		Assert.Equal ("sound_off", Sprite ("btnRsSound"));
+		HelpThenSoundOff ();
 		Actions.Run (M ("touch_menuSound"), M ("touch_menuClose"), "wait 1");
 		Assert.True (Play.Logged ("prefs: isSoundN = 1"));
 		Assert.Equal (1, Time.timeScale);
