@@ -94,7 +94,9 @@ namespace UnityEngine
 			build ();
 			loading = false;
 			foreach (GameObject g in objects.ToArray ()) {
-				Wake (g);
+				if (g.transform.parent == null) {
+					Wake (g);
+				}
 			}
 		}
 
