@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Actions
 {
@@ -19,7 +20,7 @@ public static class Actions
 				Debug.Log ("unknown action: " + line);
 			}
 			GameObject canvas = GameObject.Find ("canvasRoot");
-			string now = canvas == null ? "" : Shown (canvas.transform, 2);
+			string now = canvas == null ? "" : Shown (canvas.transform, 4);
 			if (now != screen) {
 				Debug.Log ("screen: " + (screen = now));
 			}
@@ -28,7 +29,8 @@ public static class Actions
 
 	static string screen = "";
 
-	/// The active children of a UI object, with theirs in brackets, as the player would see them.
+	/// The active children of a UI object, each with what it shows in parentheses (its sprite,
+	/// `locked` for a button that can't be pressed, a scroll's position) and theirs in brackets.
 	static string Shown (Transform t, int depth)
 	{
 		List<string> names = new List<string> ();
@@ -36,11 +38,24 @@ public static class Actions
 			Transform c = t.GetChild (i);
 			string inner = depth > 1 ? Shown (c, depth - 1) : "";
 			if (c.gameObject.activeSelf) {
-				names.Add (inner == "" ? c.name : c.name + "[" + inner + "]");
+				List<string> seen = new List<string> ();
+				if (c.GetComponent<Image> ()?.sprite != null) {
+					seen.Add (c.GetComponent<Image> ().sprite.name);
+				}
+				if (c.GetComponent<Button> ()?.interactable == false) {
+					seen.Add ("locked");
+				}
+				if (c.GetComponent<ScrollRect> () != null) {
+					seen.Add (N (c.GetComponent<ScrollRect> ().horizontalNormalizedPosition));
+				}
+				string name = seen.Count == 0 ? c.name : c.name + "(" + string.Join (",", seen) + ")";
+				names.Add (inner == "" ? name : name + "[" + inner + "]");
 			}
 		}
 		return string.Join (" ", names);
 	}
+
+	static string N (float f) => f.ToString ("0.00", CultureInfo.InvariantCulture);
 
 	static bool Known (List<string> w)
 	{
@@ -88,12 +103,24 @@ public static class Actions
 		case "move 4":
 			return With (w[1], g => g.transform.position = new Vector3 (F (w[2]), F (w[3]), g.transform.position.z));
 		case "hit 4":
-			return With (w[1], a => With (w[2], b => Host.Contact (a, b, Vector2.right * F (w[3]))));
+		case "hit 5":
+			string phase = w.Count == 4 ? "Enter" : w[4];
+			return phase is "Enter" or "Stay" or "Exit" && With (w[1], a => With (w[2], b => Host.Contact (a, b, Vector2.right * F (w[3]), phase)));
 		case "enter 3":
 			return With (w[1], a => With (w[2], b => Host.Trigger (a, b)));
 		case "os 2":
 			Host.operatingSystem = w[1];
+			Host.platform = w[1] switch {
+				"Android" => RuntimePlatform.Android,
+				"iPhone" => RuntimePlatform.IPhonePlayer,
+				"Windows" => RuntimePlatform.WindowsPlayer,
+				"Mac" => RuntimePlatform.OSXPlayer,
+				_ => Host.platform
+			};
 			return true;
+		case "look 2":
+			return With (w[1], g => Debug.Log ("look: " + w[1] + " at " + N (g.transform.position.x) + " " + N (g.transform.position.y)
+				+ (g.GetComponent<Camera> () == null ? "" : " size " + N (g.GetComponent<Camera> ().orthographicSize))));
 		case "lang 2":
 			return Enum.TryParse (w[1], out Host.systemLanguage);
 		}

@@ -165,6 +165,8 @@ public static class Scenes
 		Add<ChildCollision> (head);
 		Collider (Obj ("norio_foot2_R", norio, 0.2f, -0.6f), 0.2f, "norio", NorioLayer);
 		Collider (Obj ("norio_foot2_L", norio, -0.2f, -0.6f), 0.2f, "norio", NorioLayer);
+		Collider (Obj ("norio_arm1_L", norio, -0.4f, 0.2f), 0.2f, "norio", NorioLayer);
+		Collider (Obj ("norio_arm2_L", norio, -0.6f, 0f), 0.2f, "norio", NorioLayer);
 		Add<CharaNorio> (norio, c => c.groundLayer = 1 << GroundLayer);
 
 		GameObject area = Obj ("gameArea", box, 10, 5);
@@ -292,5 +294,14 @@ public static class Scenes
 
 		Add<GameColision> (Collider (Obj ("block1_a", box, 14, 0), 0.5f));
 		Add<SoundObj> (Collider (Obj ("wood", box, 16, 0), 0.5f), s => s.soundStr = "1");
+
+		Collider (Obj ("coroccoRetry", box, -32, 0), 0.5f, "coroccoRetry");
+		Collider (Obj ("coroccoRetrySe", box, -34, 0), 0.5f, "coroccoRetrySe");
+		// GameColision's stage events pick their objects by these names; every stage holds them all.
+		string[] events = { "ball30", "kata_norio", "star", "block1", "ball28", "polygon6", "polygon9", "eruji20", "hitArea1" };
+		for (int i = 0; i < events.Length; i++) {
+			Add<GameColision> (Collider (Obj (events[i], box, -36 - 2 * i, 0), 0.5f));
+		}
+		Collider (Obj ("polygon4", box, -54, 0), 0.5f);
 	}
 }

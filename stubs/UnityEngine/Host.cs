@@ -29,6 +29,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		internal static string sceneName = "", pendingScene;
 		static bool loading;
+		internal static bool quitting;
 		static double fixedTime;
 		static int frameCount;
 
@@ -48,6 +49,9 @@ namespace UnityEngine
 		internal static readonly List<Touch> touches = new List<Touch> ();
 		internal static bool mouseDown, mouseUp;
 		internal static Vector3 mousePosition;
+
+		/// What closes the app at the end of a frame in which Application.Quit was called; with none, the game goes on.
+		public static Action onQuit;
 
 		public static void Register (string scene, Action build) => builders[scene] = build;
 
@@ -143,6 +147,10 @@ namespace UnityEngine
 			}
 			if (pendingScene != null) {
 				Load (pendingScene);
+			}
+			if (quitting) {
+				quitting = false;
+				onQuit?.Invoke ();
 			}
 		}
 
@@ -399,7 +407,11 @@ namespace UnityEngine
 		public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene ().name;
 
 		public static void LoadLevel (string name) => SceneManagement.SceneManager.LoadScene (name);
-		public static void Quit () => Debug.Log ("application: quit");
+		public static void Quit ()
+		{
+			Host.quitting = true;
+			Debug.Log ("application: quit");
+		}
 		public static void OpenURL (string url) => Debug.Log ("application: open " + url);
 	}
 

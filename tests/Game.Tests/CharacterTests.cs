@@ -46,7 +46,6 @@ public class CharacterTests
 		Assert.True (Vel ("box/corocco").x > 1f);
 		Assert.Equal (new[] { "down corocco", "up corocco" }, Taps ());
 		Actions.Run ("os Windows");
-		Host.platform = RuntimePlatform.WindowsPlayer;
 		Retry ("tilt -1 0", "key RightArrow", "wait 0.1");
 		Assert.Equal (0.5f, CharaController.aX);
 		Assert.Equal (new[] { "down corocco", "up corocco" }, Taps ());
@@ -91,13 +90,14 @@ public class CharacterTests
 		Assert.Equal (new[] { "evtJump", "evtJump", "evtJump" }, a.triggers);
 		Assert.Equal ("v0_0_1 at volume 0.50", Play.Played ("seCorocco", "hit box/corocco box/wood 5"));
 		Assert.Contains ("evtHit", a.triggers);
-		Play.Obj ("box/wood").tag = "coroccoRetrySe";
-		Assert.Equal ("s11_1 at volume 1.00", Play.Played ("se", "hit box/corocco box/wood 1", "hit box/corocco box/wood 1"));
+		Assert.Equal ("", Play.Played ("se", "hit box/corocco box/coroccoRetry 1"));
 		Assert.True (Play.Obj ("canvasRoot/btnRetry").activeSelf);
 		Assert.Equal ("s11 at volume 1.00", Play.Played ("se", "move box/corocco 0 -31", "wait 3.1"));
 		Assert.Equal (1, Play.Count ("scene: game1"));
-		Actions.Run ("wait 0.2");
+		Actions.Run ("wait 0.2", "send sceneManager touch_startWin_ok");
 		Assert.Equal (2, Play.Count ("scene: game1"));
+		Assert.Equal ("s11_1 at volume 1.00", Play.Played ("se", "hit box/corocco box/coroccoRetrySe 1", "hit box/corocco box/coroccoRetrySe 1"));
+		Assert.True (Play.Obj ("canvasRoot/btnRetry").activeSelf);
 	}
 
 	[Fact]
@@ -134,16 +134,13 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void Norio_cries_when_he_jumps_and_when_hit_brings_the_truck_into_view_on_Croccos_contact_and_shows_retry ()
+	public void Norio_cries_when_he_jumps_and_when_hit_and_brings_the_truck_into_view_on_Croccos_contact ()
 	{
 		Play.Stage (1, "wait 0.5");
 		Assert.Equal ("v1_0 at volume 1.00", Play.Played ("se", "move box/norio 4 5", "wait 0.1", "move box/norio 4 0.6", "wait 0.5"));
 		Assert.Equal ("v1_1 at volume 1.00", Play.Played ("se", "hit box/norio/norio_head box/corocco 4", "wait 3"));
 		Assert.Equal (new[] { "evtJump", "evtHit" }, Play.Get<Animator> ("box/norio/norio_head").triggers);
 		Assert.Equal (new Vector3 (4, 0.5f, -10), Pos ("Main Camera"), new Near ());
-		Play.Obj ("box/wood").tag = "norioRetry";
-		Actions.Run ("hit box/norio/norio_head box/wood 1");
-		Assert.True (Play.Obj ("canvasRoot/btnRetry").activeSelf);
 	}
 
 	[Fact]

@@ -55,10 +55,27 @@ public class GimmickTests
 	{
 		Play.Stage (1);
 		Assert.Equal ("s10 at volume 1.00", Play.Played ("se", "hit box/snow box/corocco 3", "wait 1.1"));
-		Host.Contact (Play.Obj ("box/snow"), Play.Obj ("box/corocco"), Vector2.zero, "Stay");
+		Actions.Run ("hit box/snow box/corocco 0 Stay");
 		Assert.Equal ("corocco", Play.Obj ("box/corocco/snow").transform.parent.name);
 		Assert.Equal (42f + 10f / 30f, Play.Get<CharaController> ("box/corocco").plusForce, 4);
 		Assert.Equal ("v0_0_0 at volume 0.50", Play.Played ("seCorocco", "hit box/corocco box/wood 5"));
+	}
+
+	[Fact]
+	public void Stage_events_show_retry_play_a_sound_and_widen_the_camera_area ()
+	{
+		bool Retry () => GameObject.Find ("canvasRoot/btnRetry") != null;
+		Play.Stage (9, "hit box/ball30 box/kata_norio 1", "hit box/norio/norio_head box/kata_norio 1");
+		Assert.False (Retry ());
+		Actions.Run ("wait 0.4", "hit box/norio/norio_head box/kata_norio 1");
+		Assert.True (Retry ());
+		Assert.Equal ("s7 at volume 1.00", Play.Played ("se", "hit box/norio/norio_arm2_L box/kata_norio 0 Exit", "hit box/norio/norio_arm2_L box/kata_norio 0 Exit"));
+		Play.Stage (11, "hit box/block1 box/polygon4 1");
+		Assert.True (Retry ());
+		Play.Stage (13, "enter box/ball28 box/hitArea1");
+		Assert.True (Retry ());
+		Play.Stage (17, "hit box/block1 box/corocco 5");
+		Assert.Equal (2, Play.Count ("カメラ移動領域設定"));
 	}
 
 	[Fact]

@@ -69,13 +69,11 @@ public class ResultTests
 	public void Memory_overlay_draws_once_shown_and_the_back_key_quits_only_on_Android ()
 	{
 		Play.Stage (1);
-		Host.platform = RuntimePlatform.IPhonePlayer;
-		Actions.Run ("key Escape", "wait 0.1");
+		Actions.Run ("os iPhone", "key Escape", "wait 0.1");
 		Assert.False (Play.Logged ("application: quit"));
 		Assert.Empty (GUI.drawn);
-		Host.platform = RuntimePlatform.Android;
 		Play.Get<AllocMem> ("sceneManager").show = true;
-		Actions.Run ("wait 0.1");
+		Actions.Run ("os Android", "wait 0.1");
 		Assert.Contains (GUI.drawn, d => d.StartsWith ("Currently allocated: ") && d.Contains ("Peak allocated: ") && d.EndsWith (" fps"));
 		Assert.True (Play.Logged ("application: quit"));
 	}

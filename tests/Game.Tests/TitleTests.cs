@@ -1,21 +1,10 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class TitleTests
 {
 	static string M (string m) => "send \"Main Camera\" " + m;
-
-	static GameObject Btn (int i) => Play.Obj ("btnTtlNo" + i);
-
-	static GameObject Star (int i) => Btn (i).transform.FindChild ("star").gameObject;
-
-	static string Sprite (string path) => Sprite (Play.Obj (path));
-
-	static string Sprite (GameObject g) => g.GetComponent<Image> ().sprite?.name;
-
-	static float Scroll () => Play.Get<ScrollRect> ("scrollPanel").horizontalNormalizedPosition;
 
 	static int Banner (string step) => Host.log.Count (l => l.StartsWith ("ad: banner ") && l.EndsWith (" " + step));
 
@@ -35,7 +24,7 @@ public class TitleTests
 		Assert.DoesNotContain ("helpBase", Shown ());
 		Actions.Run (M ("touch_menuSound"));
 		Assert.True (Play.Logged ("prefs: isSoundN = 0"));
-		Assert.Equal ("sound_off", Sprite ("btnRsSound"));
+		Assert.Contains ("menuBase[btnRsSound(sound_off)]", Shown ());
 	}
 
 	static void Title (params int[] prefs)
@@ -52,17 +41,13 @@ public class TitleTests
 	public void Title_shows_cleared_stages_with_stars_the_current_one_and_locks_the_rest ()
 	{
 		Title (8, 3, 1);
-		Assert.Equal (new[] { "btn_no1", "star3", "btn_no2", "star1", "btn_no8", "star0" }, new[] { Sprite (Btn (1)), Sprite (Star (1)), Sprite (Btn (2)), Sprite (Star (2)), Sprite (Btn (8)), Sprite (Star (8)) });
-		Assert.Equal ("btn_no9", Sprite (Btn (9)));
-		Assert.False (Star (9).activeSelf);
-		Assert.True (Btn (9).GetComponent<Button> ().interactable);
-		Assert.All (Enumerable.Range (10, 11), i => Assert.False (Btn (i).GetComponent<Button> ().interactable || Star (i).activeSelf));
-		Assert.Equal (5 / 14f, Scroll ());
-		Assert.Equal ("scrollPanel[btnBox] btnGame btnReview", Shown ());
+		Assert.Equal ("scrollPanel(0.36)[btnBox[btnTtlNo1(btn_no1)[star(star3)] btnTtlNo2(btn_no2)[star(star1)] btnTtlNo3(btn_no3)[star(star0)] "
+			+ string.Join (" ", Enumerable.Range (4, 5).Select (i => "btnTtlNo" + i + "(btn_no" + i + ")[star(star0)]")) + " btnTtlNo9(btn_no9) "
+			+ string.Join (" ", Enumerable.Range (10, 11).Select (i => "btnTtlNo" + i + "(locked)")) + "]] btnGame btnReview", Shown ());
 		Assert.True (Banner ("shown") > 0);
 		Assert.True (Play.Logged ("appview Title"));
 		Title (7);
-		Assert.Equal ("scrollPanel[btnBox]", Shown ());
+		Assert.EndsWith ("btnTtlNo20(locked)]]", Shown ());
 	}
 
 	[Fact]
@@ -73,12 +58,12 @@ public class TitleTests
 		Assert.Equal (2, Host.log.Where (l => l.StartsWith ("application: open market://details?id=")).Distinct ().Count ());
 		Actions.Run (M ("touch_menu"));
 		Assert.Equal (0, Time.timeScale);
-		Assert.Equal ("scrollPanel[btnBox] menuBase[btnRsSound] menuBg btnGame btnReview", Shown ());
+		Assert.EndsWith ("]] menuBase[btnRsSound(sound_on)] menuBg btnGame btnReview", Shown ());
 		HelpThenSoundOff ();
 		int beeps = Play.Count ("sound: se plays");
 		Actions.Run (M ("touch_menuClose"));
 		Assert.Equal (1, Time.timeScale);
-		Assert.Equal ("scrollPanel[btnBox] btnGame btnReview", Shown ());
+		Assert.EndsWith ("]] btnGame btnReview", Shown ());
 		Actions.Run (M ("touch_stg 3"), "wait 0.1");
 		Assert.Equal (beeps, Play.Count ("sound: se plays"));
 		Assert.Equal ("game3", Application.loadedLevelName);
@@ -89,15 +74,14 @@ public class TitleTests
 	{
 		Play.Start ("game8", "lang Chinese", "wait 0.1");
 		Assert.True (Play.Logged ("sound: bgm plays bgm2 at volume 1.00"));
-		Assert.Equal ("start_win_ch", Sprite ("start_win"));
+		Assert.Equal ("startWin[start_win(start_win_ch)] btnMenu", Shown ());
 		Play.Start ("game9", "lang Japanese", "wait 0.1");
-		Assert.Equal ("start_win_jp", Sprite ("start_win"));
+		Assert.Equal ("startWin[start_win(start_win_jp)] btnMenu", Shown ());
 		Play.Start ("game7", "lang English", "wait 0.1");
 		Assert.Equal (7, Index.nowGameStageN);
 		Assert.True (Play.Logged ("appview Stage 7"));
 		Assert.True (Play.Logged ("sound: bgm plays bgm1 at volume 1.00"));
-		Assert.Equal ("start_win_en", Sprite ("start_win"));
-		Assert.Equal ("startWin[start_win] btnMenu", Shown ());
+		Assert.Equal ("startWin[start_win(start_win_en)] btnMenu", Shown ());
 		Assert.Equal (0, Time.timeScale);
 		Actions.Run ("send sceneManager touch_startWin_ok", "wait 0.1");
 		Assert.Equal ("btnMenu", Shown ());
@@ -109,7 +93,7 @@ public class TitleTests
 	{
 		Play.Stage (5, M ("touch_menu"), "wait 1");
 		Assert.Equal (0, Time.timeScale);
-		Assert.Equal ("btnMenu menuBase[btnRsSound] menuBg", Shown ());
+		Assert.Equal ("btnMenu menuBase[btnRsSound(sound_on)] menuBg", Shown ());
 		Assert.True (Banner ("shown") > 0);
 		Assert.Equal (0, Bgm ());
 		HelpThenSoundOff ();
@@ -128,7 +112,7 @@ public class TitleTests
 		Assert.Equal (2, Play.Count ("appview Stage 5"));
 		Assert.Equal (1, Play.Count ("prefs: stageCntN"));
 		Assert.Equal (0, Index.nowGameStarN);
-		Assert.Equal ("startWin[start_win] btnMenu", Shown ());
+		Assert.Equal ("startWin[start_win(start_win_en)] btnMenu", Shown ());
 		Actions.Run ("send sceneManager touch_startWin_ok", M ("touch_menu"), M ("touch_menuSelect"), "wait 0.1");
 		Assert.Equal ("title", Application.loadedLevelName);
 		Assert.Equal (1, Time.timeScale);
@@ -138,9 +122,9 @@ public class TitleTests
 	public void Title_scroll_is_clamped_at_both_ends ()
 	{
 		Title (1);
-		Assert.Equal (0, Scroll ());
+		Assert.StartsWith ("scrollPanel(0.00)", Shown ());
 		Play.Stage (20, M ("touch_menu"), M ("touch_menuSelect"), "wait 0.1");
-		Assert.Equal (1, Scroll ());
+		Assert.StartsWith ("scrollPanel(1.00)", Shown ());
 	}
 
 	[Fact]
@@ -151,9 +135,9 @@ public class TitleTests
 		Actions.Run (M ("touch_menu"), M ("touch_menuRetry"), "wait 0.1");
 		Assert.True (Play.Logged ("sound: bgm plays bgm2 at volume 0.00"));
 		Actions.Run ("send sceneManager touch_startWin_ok", M ("touch_menu"), M ("touch_menuSelect"), "wait 0.1", M ("touch_menu"));
-		Assert.Equal ("sound_off", Sprite ("btnRsSound"));
+		Assert.Contains ("menuBase[btnRsSound(sound_off)]", Shown ());
 		Actions.Run (M ("touch_menuSound"));
-		Assert.Equal ("sound_on", Sprite ("btnRsSound"));
+		Assert.Contains ("menuBase[btnRsSound(sound_on)]", Shown ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("isSoundN"));
 	}
 
