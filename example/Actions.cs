@@ -39,14 +39,14 @@ public static class Actions
 			string inner = depth > 1 ? Shown (c, depth - 1) : "";
 			if (c.gameObject.activeSelf) {
 				List<string> seen = new List<string> ();
-				if (c.GetComponent<Image> ()?.sprite != null) {
-					seen.Add (c.GetComponent<Image> ().sprite.name);
+				if (c.GetComponent<Image> ()?.sprite is Sprite sprite) {
+					seen.Add (sprite.name);
 				}
 				if (c.GetComponent<Button> ()?.interactable == false) {
 					seen.Add ("locked");
 				}
-				if (c.GetComponent<ScrollRect> () != null) {
-					seen.Add (N (c.GetComponent<ScrollRect> ().horizontalNormalizedPosition));
+				if (c.GetComponent<ScrollRect> () is ScrollRect scroll) {
+					seen.Add (N (scroll.horizontalNormalizedPosition));
 				}
 				string name = seen.Count == 0 ? c.name : c.name + "(" + string.Join (",", seen) + ")";
 				names.Add (inner == "" ? name : name + "[" + inner + "]");
@@ -120,7 +120,7 @@ public static class Actions
 			return true;
 		case "look 2":
 			return With (w[1], g => Debug.Log ("look: " + w[1] + " at " + N (g.transform.position.x) + " " + N (g.transform.position.y)
-				+ (g.GetComponent<Camera> () == null ? "" : " size " + N (g.GetComponent<Camera> ().orthographicSize))));
+				+ (g.GetComponent<Camera> () is Camera cam ? " size " + N (cam.orthographicSize) : "")));
 		case "lang 2":
 			return Enum.TryParse (w[1], out Host.systemLanguage);
 		}
