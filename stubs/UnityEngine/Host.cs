@@ -44,7 +44,6 @@ namespace UnityEngine
 		static Host () => Reset ();
 
 		public static Vector3 acceleration;
-		public static float horizontal;
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode> ();
 		internal static readonly List<Touch> touches = new List<Touch> ();
 		internal static bool mouseDown, mouseUp;
@@ -67,7 +66,6 @@ namespace UnityEngine
 			systemLanguage = SystemLanguage.English;
 			Physics2D.gravity = new Vector2 (0, -9.81f);
 			acceleration = Vector3.zero;
-			horizontal = 0;
 			keys.Clear ();
 			PlayerPrefs.DeleteAll ();
 			log.Clear ();
@@ -225,11 +223,11 @@ namespace UnityEngine
 			}
 		}
 
-		static void Call (Component c, string name, object value = null, bool withValue = false)
+		static void Call (Component c, string name)
 		{
-			MethodInfo m = Method (c.GetType (), name, withValue ? 1 : 0);
+			MethodInfo m = Method (c.GetType (), name, 0);
 			if (m != null) {
-				Safe (() => Invoke (c, m, value));
+				Safe (() => Invoke (c, m, null));
 			}
 		}
 
@@ -448,9 +446,9 @@ namespace UnityEngine
 		public static int touchCount => Host.touches.Count;
 		public static Vector3 mousePosition => Host.mousePosition;
 
-		/// The Horizontal axis: what the host set, plus the arrow keys held, within -1 and 1.
-		public static float GetAxis (string axisName) => axisName != "Horizontal" ? 0 : Math.Clamp (Host.horizontal
-			+ (GetKey (KeyCode.RightArrow) ? 1 : 0) - (GetKey (KeyCode.LeftArrow) ? 1 : 0), -1f, 1f);
+		/// The Horizontal axis: the arrow keys held.
+		public static float GetAxis (string axisName) => axisName != "Horizontal" ? 0
+			: (GetKey (KeyCode.RightArrow) ? 1 : 0) - (GetKey (KeyCode.LeftArrow) ? 1 : 0);
 
 		public static Touch GetTouch (int index) => Host.touches[index];
 		public static bool GetMouseButtonDown (int button) => button == 0 && Host.mouseDown;
