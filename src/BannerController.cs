@@ -4,8 +4,8 @@
  * interstitial and one pending callback. The banner is built on the first show_banner call and
  * only re-shown after that. An interstitial must be requested with set_interstitial before
  * show_interstitial. show_interstitial stores a target object and method name, and that method is
- * run through SendMessage either at once or when the shown ad closes. Showing an ad clears the
- * request flag, so set_interstitial must be called again before the next ad.
+ * run through SendMessage either at once or when the shown ad closes. Showing an ad, or a failed
+ * load, clears the request flag, so set_interstitial must be called again before the next ad.
  */
 using UnityEngine;
 using System;
@@ -16,8 +16,8 @@ using GoogleMobileAds.Api;
 public class BannerController : MonoBehaviour {
 
 	/// <summary>
-	/// True from the request until an ad is actually shown; it keeps set_interstitial from creating
-	/// a second interstitial.
+	/// True from the request until an ad is actually shown or fails to load; it keeps
+	/// set_interstitial from creating a second interstitial.
 	/// </summary>
 	private
 		static bool isSetInterstitial = false;
@@ -72,8 +72,8 @@ public class BannerController : MonoBehaviour {
 	public void set_interstitial() {
 		Debug.Log("インターステシャル: 準備開始！");
 
-		// The flag is cleared only after a successful Show, so later calls do nothing until then,
-		// even if the load has not finished.
+		// The flag is cleared only after a successful Show or a failed load, so later calls do
+		// nothing until then, even if the load has not finished.
 		if(Index.isBannerView && isSetInterstitial == false) {
 			isSetInterstitial = true;
 			this.RequestInterstitial();
@@ -152,6 +152,9 @@ public class BannerController : MonoBehaviour {
 	private void RequestInterstitial() {
 		// Initialize an InterstitialAd.
 		string interstitialId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
+		if(interstitial != null) {
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(interstitialId);
 
 		// Called when an ad request has successfully loaded.
@@ -251,6 +254,7 @@ public class BannerController : MonoBehaviour {
 	{
 		MonoBehaviour.print("HandleInterstitialFailedToLoad event received with message: "
 			+ args.Message);
+		isSetInterstitial = false;
 	}
 
 	public void HandleInterstitialOpened(object sender, EventArgs args)

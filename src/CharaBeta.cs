@@ -141,6 +141,7 @@ public class CharaBeta : MonoBehaviour {
 
 
 	void OnCollisionExit2D(Collision2D collision) {
+		if(collision.gameObject.name != "corocco") return;
 
 		if(hitName == "corocco") {
 			GameObject.Find("box/corocco").SendMessage("set_out_sirome");

@@ -1,7 +1,8 @@
 /*
  * Stands in for the Google Mobile Ads plug-in's Api classes that src/ lacks: AdRequest, AdSize, the
  * event arguments, BannerView (through a log-only IBannerClient) and InterstitialAd. Nothing is
- * fetched: a load succeeds at once, and every step writes one line to the log.
+ * fetched: a load succeeds at once (an interstitial's fails while Host.noAdFill is set), and every
+ * step writes one line to the log.
  */
 using System;
 using GoogleMobileAds.Api;
@@ -86,6 +87,11 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) {
+			if(UnityEngine.Host.noAdFill) {
+				UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " failed to load");
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+				return;
+			}
 			isLoaded = true;
 			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " loaded");
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -102,6 +108,11 @@ namespace GoogleMobileAds.Api
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " closed");
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void Destroy() {
+			isLoaded = false;
+			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " destroyed");
 		}
 	}
 }

@@ -40,6 +40,8 @@ namespace UnityEngine
 		public static string operatingSystem;
 		public static SystemLanguage systemLanguage;
 		public static int screenWidth = 1280, screenHeight = 720;
+		/// While set, there is no ad to show, so an interstitial request fails to load.
+		public static bool noAdFill;
 
 		static Host () => Reset ();
 
@@ -67,6 +69,7 @@ namespace UnityEngine
 			Physics2D.gravity = new Vector2 (0, -9.81f);
 			acceleration = Vector3.zero;
 			keys.Clear ();
+			noAdFill = false;
 			PlayerPrefs.DeleteAll ();
 			log.Clear ();
 		}

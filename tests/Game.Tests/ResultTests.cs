@@ -164,5 +164,11 @@ public class ResultTests
 		bc.show_interstitial (Play.Obj ("Main Camera"), "touch_resultSNS1");
 		Assert.Equal (4, Play.Count ("share:"));
 		Assert.Equal (1, Play.Count ("interstitial YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID shown"));
+		Host.noAdFill = true;
+		bc.set_interstitial ();
+		Host.noAdFill = false;
+		bc.set_interstitial ();
+		bc.show_interstitial (Play.Obj ("Main Camera"), "touch_resultSNS1");
+		Assert.Equal (2, Play.Count ("interstitial YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID shown"));
 	}
 }
