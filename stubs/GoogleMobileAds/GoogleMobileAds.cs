@@ -10,7 +10,7 @@ using GoogleMobileAds.Api;
 
 namespace GoogleMobileAds.Api
 {
-	// A request carries nothing here: the stand-in's loads always succeed.
+	// A request carries nothing here: whether a load succeeds is up to the stand-in.
 	public class AdRequest
 	{
 		public class Builder
@@ -88,12 +88,12 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request) {
 			if(UnityEngine.Host.noAdFill) {
-				UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " failed to load");
+				log("failed to load");
 				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 				return;
 			}
 			isLoaded = true;
-			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " loaded");
+			log("loaded");
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
@@ -104,15 +104,19 @@ namespace GoogleMobileAds.Api
 		public void Show() {
 			if(!isLoaded) return;
 			isLoaded = false;
-			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " shown");
+			log("shown");
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
-			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " closed");
+			log("closed");
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void Destroy() {
 			isLoaded = false;
-			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " destroyed");
+			log("destroyed");
+		}
+
+		void log(string step) {
+			UnityEngine.Debug.Log("ad: interstitial " + adUnitId + " " + step);
 		}
 	}
 }
