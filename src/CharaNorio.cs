@@ -59,15 +59,15 @@ public class CharaNorio : MonoBehaviour {
 
 	bool get_isGround ()
 	{
-		bool a = (bool)Physics2D.OverlapCircle (norioFoot2L.transform.position, 0.7f, groundLayer);
+		bool a = Physics2D.OverlapCircle (norioFoot2L.transform.position, 0.7f, groundLayer);
 		if (!a) {
-			a = (bool)Physics2D.OverlapCircle (norioFoot2R.transform.position, 0.7f, groundLayer);					
+			a = Physics2D.OverlapCircle (norioFoot2R.transform.position, 0.7f, groundLayer);					
 		}
 		if (!a) {
-			a = (bool)Physics2D.OverlapCircle (norioBody.transform.position, 0.8f, groundLayer);					
+			a = Physics2D.OverlapCircle (norioBody.transform.position, 0.8f, groundLayer);					
 		}
 		if (!a) {
-			a = (bool)Physics2D.OverlapCircle (norioHead.transform.position, 0.55f, groundLayer);					
+			a = Physics2D.OverlapCircle (norioHead.transform.position, 0.55f, groundLayer);					
 		}
 		return a;
 	}

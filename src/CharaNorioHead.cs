@@ -34,7 +34,7 @@ public class CharaNorioHead : MonoBehaviour {
 			}
 
 			if (GameCamera.isGaming1) {
-				Vector3 v3 = (Vector3)collision.contacts [0].point;
+				Vector3 v3 = collision.contacts [0].point;
 				GameObject go = (GameObject)Instantiate (particle, v3, particle.transform.rotation);
 				go.renderer.sortingLayerName = "particle";
 				Destroy (go, 1f);

@@ -33,7 +33,7 @@ public class CharaSnow : MonoBehaviour
     {
         if (isFixMode == 1 || isFixMode == 2) {
             Vector3 dis = GameObject.Find ("box/corocco").transform.position - transform.position;
-            rigidbody2D.AddForce ((Vector2)(0.8f * dis));
+            rigidbody2D.AddForce (0.8f * dis);
         } 
     }
 

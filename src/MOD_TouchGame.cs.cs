@@ -60,7 +60,7 @@ public class TouchGame : MonoBehaviour {
     public void touch_menuSound() {
         se_btn();
         // The sound toggle is delegated to the button object's own touchHandler.
-        GameObject.Find("canvasRoot/menuBase/btnRsSound").SendMessage("touchHandler");;
+        GameObject.Find("canvasRoot/menuBase/btnRsSound").SendMessage("touchHandler");
     }
 	public void touch_menuHelp() {
 		se_btn();

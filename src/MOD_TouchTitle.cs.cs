@@ -36,7 +36,7 @@ public class TouchTitle : MonoBehaviour {
 	}
 	public void touch_menuSound() {
         se_btn();
-		GameObject.Find("canvasRoot/menuBase/btnRsSound").SendMessage("touchHandler");;
+		GameObject.Find("canvasRoot/menuBase/btnRsSound").SendMessage("touchHandler");
 	}
 	public void touch_menuHelp() {
         se_btn();

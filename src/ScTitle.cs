@@ -70,7 +70,7 @@ public class ScTitle : MonoBehaviour {
 		}
 		//スクロールの移動幅に対して
 		int itemW = 3; //1つのアイテム数で
-		int itemN = (20) - itemW * 2; //20個全部
+		int itemN = 20 - itemW * 2; //20個全部
 		int position = prevN - itemW;
 		if(position < 0){
 			position = 0;
@@ -78,7 +78,7 @@ public class ScTitle : MonoBehaviour {
 		if(position > itemN){
 			position = itemN;
 		}
-		canvasRoot.transform.FindChild("scrollPanel").GetComponent<ScrollRect>().horizontalNormalizedPosition = position/(float)(itemN); //スクロールポジションを0~1.0の中でセットする。
+		canvasRoot.transform.FindChild("scrollPanel").GetComponent<ScrollRect>().horizontalNormalizedPosition = position/(float)itemN; //スクロールポジションを0~1.0の中でセットする。
 
 		//ゲームスタート
 		if(clearN < 8){

@@ -30,7 +30,7 @@ public class Torocco : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isIn = (bool)Physics2D.OverlapCircle ((Vector2)areaObj.transform.position, 0.8f, norio);
+		bool isIn = Physics2D.OverlapCircle (areaObj.transform.position, 0.8f, norio);
 		if (isOnArea) {
 			if (!isIn) {
 				Debug.Log ("外に出た");
@@ -49,7 +49,7 @@ public class Torocco : MonoBehaviour {
 		isOnArea = isIn;
 	}
 	public bool isOnBigArea(){
-		return (bool)Physics2D.OverlapCircle ((Vector2)areaObj.transform.position, 2.4f, norio);
+		return Physics2D.OverlapCircle (areaObj.transform.position, 2.4f, norio);
 	}
 
 	void set_firstIn(){
