@@ -9,7 +9,7 @@ using UnityEngine;
 using System.Collections;
 
 public class CharaBurunpa : MonoBehaviour {
-	private int roopModeN = 0;
+	private int loopModeN = 0;
 
 	HingeJoint2D hingeObj;
 	/// <summary>
@@ -33,7 +33,7 @@ public class CharaBurunpa : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		switch(roopModeN) {
+		switch(loopModeN) {
 		case 1:
 			motor.motorSpeed += 0.2f;
 			hingeObj.motor = motor;
@@ -64,7 +64,7 @@ public class CharaBurunpa : MonoBehaviour {
 
 	IEnumerator set_loop1() {
 		if(GameCamera.isGaming1) {
-			roopModeN = 1;
+			loopModeN = 1;
 			
 			motor.motorSpeed = 0f;
 			
@@ -77,7 +77,7 @@ public class CharaBurunpa : MonoBehaviour {
 	}
 	
 	void set_loop2() {
-		roopModeN = 2;
+		loopModeN = 2;
 		motor.motorSpeed = -800f;
 		hingeObj.motor = motor;
 
@@ -86,7 +86,7 @@ public class CharaBurunpa : MonoBehaviour {
 
 	void set_loop3() {
 
-		roopModeN = 3;
+		loopModeN = 3;
 		motor.motorSpeed = 300f;
 		hingeObj.motor = motor;
 
@@ -95,7 +95,7 @@ public class CharaBurunpa : MonoBehaviour {
 
 	IEnumerator set_loop4() {
 
-		roopModeN = 0;
+		loopModeN = 0;
 
 		motor.motorSpeed = 0f;
 		hingeObj.motor = motor;

@@ -109,32 +109,32 @@ public class CharaCrocco : MonoBehaviour {
 		if(GameCamera.isGaming1) {
 
 
-			float thoBoiceV = 2f;
-			float maxBoiceV = 8f;
+			float minVoiceV = 2f;
+			float maxVoiceV = 8f;
 
-			if(collision.relativeVelocity.magnitude > thoBoiceV) {
+			if(collision.relativeVelocity.magnitude > minVoiceV) {
 				// Volume grows linearly from speed 2 to 8: speed 5 gives (5 - 2) / 6 = 0.5, and 8
 				// or more gives 1. Speeds of 2 or less make no voice.
-				float thoVolN = (collision.relativeVelocity.magnitude - thoBoiceV) / (maxBoiceV - thoBoiceV);
+				float volN = (collision.relativeVelocity.magnitude - minVoiceV) / (maxVoiceV - minVoiceV);
 
-				if(thoVolN > 1f) thoVolN = 1f;
+				if(volN > 1f) volN = 1f;
 
 				if(collision.gameObject.tag == "norio" ||
 				   collision.gameObject.tag == "torocco" || 
 				   isSnow) {
-					GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_0", thoVolN);
+					GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_0", volN);
 				} else if(collision.gameObject.name == "boyonbo" || collision.gameObject.name == "b_hitSp") {
 
 				} else if(collision.gameObject.name == "burunpa") {
 					// Only a "burunpa" hit faster than 30 uses the "v0_3" clip.
 					if(collision.relativeVelocity.magnitude > 30f) {
-						GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_3", thoVolN);
+						GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_3", volN);
 					} else {
-						GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_1", thoVolN);
+						GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_1", volN);
 					}
 
 				} else {
-					GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_1", thoVolN);
+					GameObject.Find("sound/seCorocco").gameObject.GetComponent<SoundSE>().set_se("v0_0_1", volN);
 				}
 			}
 

@@ -4,7 +4,7 @@ using System.Collections;
 public class CharaSnow : MonoBehaviour
 {
     private float addN;
-    private int isFixMode;
+    private int fixModeN;
     public int scaleN = 1;
 
     void Start ()
@@ -31,7 +31,7 @@ public class CharaSnow : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (isFixMode == 1 || isFixMode == 2) {
+        if (fixModeN == 1 || fixModeN == 2) {
             Vector3 dis = GameObject.Find ("box/corocco").transform.position - transform.position;
             rigidbody2D.AddForce (0.8f * dis);
         } 
@@ -39,27 +39,27 @@ public class CharaSnow : MonoBehaviour
 
     void OnCollisionEnter2D (Collision2D collision)
     {
-        if (isFixMode == 0 && collision.gameObject.name == "corocco") {
+        if (fixModeN == 0 && collision.gameObject.name == "corocco") {
             StartCoroutine ("fix1");
         }
     }
 
     void OnCollisionStay2D (Collision2D collision)
     {
-        if (isFixMode == 2 && collision.gameObject.name == "corocco") {
-            isFixMode = 3;
+        if (fixModeN == 2 && collision.gameObject.name == "corocco") {
+            fixModeN = 3;
             fix2 ();
         }
     }
 
     IEnumerator fix1 ()
     {
-        isFixMode = 1;
+        fixModeN = 1;
         rigidbody2D.gravityScale = 0f;
         gameObject.tag = "corocco";
         GameObject.Find ("sound/se").gameObject.GetComponent<SoundSE> ().set_se ("s10", 1f);
         yield return new WaitForSeconds (1f);
-        isFixMode = 2;
+        fixModeN = 2;
     }
 
     public void fix2 ()

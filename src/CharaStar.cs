@@ -9,9 +9,9 @@ public class CharaStar : MonoBehaviour
     public bool isCoroccoOther;
     private Animator animator;
     private Collider2D cldr;
-    private GameObject cupseuleObj;
-    private float prevRoatationZ;
-    private bool isCacsuleHit;
+    private GameObject capsuleObj;
+    private float prevRotationZ;
+    private bool isCapsuleHit;
     private bool isHit;
     private bool isFrikoAdded = true;
 
@@ -19,7 +19,7 @@ public class CharaStar : MonoBehaviour
     {
         animator = gameObject.GetComponent<Animator> ();
         cldr = gameObject.GetComponent<Collider2D> ();
-        cupseuleObj = transform.FindChild ("ball").gameObject;
+        capsuleObj = transform.FindChild ("ball").gameObject;
         set_init ();
     }
 
@@ -36,7 +36,7 @@ public class CharaStar : MonoBehaviour
         if (isCupsule) {
             animator.SetTrigger ("evtCapsule");
         }
-        cupseuleObj.SetActive (isCupsule);
+        capsuleObj.SetActive (isCupsule);
         cldr.enabled = !isCupsule;
     }
 	
@@ -54,11 +54,11 @@ public class CharaStar : MonoBehaviour
                     isFrikoAdded = false;
                 }
             }
-            prevRoatationZ = transform.rotation.z;
+            prevRotationZ = transform.rotation.z;
         }
 
-        if (isCacsuleHit) {
-            isCacsuleHit = false;
+        if (isCapsuleHit) {
+            isCapsuleHit = false;
             set_capsule (); // カプセルを消そう
         }
     }
@@ -79,15 +79,15 @@ public class CharaStar : MonoBehaviour
         }
 
         if (isHit) {
-            Joint2D joinObj = gameObject.GetComponent<Joint2D> ();
-            if (joinObj != null) {
-                Destroy (transform.parent.transform.FindChild ("pin").gameObject);
+            Joint2D jointObj = gameObject.GetComponent<Joint2D> ();
+            if (jointObj != null) {
+                Destroy (transform.parent.FindChild ("pin").gameObject);
                 Destroy (transform.FindChild ("line").gameObject);
-                Destroy (joinObj);
+                Destroy (jointObj);
             }
             if (isCupsule) {
                 isCupsule = false;
-                isCacsuleHit = true;
+                isCapsuleHit = true;
                 animator.SetTrigger ("evtHit");
                 rigidbody2D.AddForce (collision.relativeVelocity * -400f / collision.relativeVelocity.magnitude + Vector2.up * 100f);
                 collision.gameObject.rigidbody2D.AddForce (collision.relativeVelocity * 200f / collision.relativeVelocity.magnitude);

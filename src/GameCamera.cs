@@ -133,11 +133,11 @@ public class GameCamera : MonoBehaviour {
 		if (cameraX > areaRight) {
 			cameraX = areaRight;
 		}
-		if (cameraY < areaTop) {
-			cameraY = areaTop;
-		}
-		if (cameraY > areaBottom) {
+		if (cameraY < areaBottom) {
 			cameraY = areaBottom;
+		}
+		if (cameraY > areaTop) {
+			cameraY = areaTop;
 		}
 		
 		return new Vector3 (cameraX, cameraY, cameraPosZ);
@@ -183,8 +183,8 @@ public class GameCamera : MonoBehaviour {
 		SpriteRenderer sr = area.GetComponent<SpriteRenderer> ();
 		areaLeft = area.transform.position.x - sr.bounds.size.x / 2f;
 		areaRight = area.transform.position.x + sr.bounds.size.x / 2f;
-		areaTop = area.transform.position.y - sr.bounds.size.y / 2f;
-		areaBottom = area.transform.position.y + sr.bounds.size.y / 2f;
+		areaBottom = area.transform.position.y - sr.bounds.size.y / 2f;
+		areaTop = area.transform.position.y + sr.bounds.size.y / 2f;
 		Debug.Log ("カメラ移動領域設定");
 	}
 	

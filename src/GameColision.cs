@@ -148,8 +148,7 @@ public class GameColision : MonoBehaviour
     void OnTriggerEnter2D (Collider2D cldr)
     {
         string n = cldr.gameObject.name;
-        int nowN = Index.nowGameStageN;
-        if (nowN == 13) {
+        if (Index.nowGameStageN == 13) {
             if (gameObject.name == "hitArea1" && n == "ball28" && isFirst == true) {
                 isFirst = false;
                 view_retryBtn ();
@@ -159,8 +158,7 @@ public class GameColision : MonoBehaviour
 
     void OnCollisionExit2D (Collision2D collision)
     {
-        int nowN = Index.nowGameStageN;
-        if (nowN == 9) {
+        if (Index.nowGameStageN == 9) {
             if (gameObject.name == "kata_norio" && collision.gameObject.name == "norio_arm2_L" && isFirst2 == true) {
                 isFirst2 = false;
                 GameObject.Find ("sound/se").gameObject.GetComponent<SoundSE> ().set_se ("s7", 1f);

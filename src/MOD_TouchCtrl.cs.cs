@@ -78,10 +78,10 @@ public class TouchController : MonoBehaviour {
         var tapPoint = Camera.main.ScreenToWorldPoint(v3);
         // OverlapPoint takes a Vector2, so the z from ScreenToWorldPoint is dropped; when nothing
         // is under the point it returns null and no message is sent.
-        Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-        if (collition2d) 
+        Collider2D tapCollider = Physics2D.OverlapPoint(tapPoint);
+        if (tapCollider) 
         {
-            GameObject tapObject = collition2d.transform.gameObject;
+            GameObject tapObject = tapCollider.transform.gameObject;
             checkStr = phaseStr + ": " + tapObject.name;
             
             switch (phaseStr) 

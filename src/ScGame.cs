@@ -372,8 +372,8 @@ public class ScGame : MonoBehaviour {
 	}
 
 	public void back_startPos(){
-		GameObject torocco = GameObject.Find ("box/corocco");
-		torocco.transform.position = startCroccoPos;
-		torocco.rigidbody2D.velocity = Vector2.zero;
+		GameObject corocco = GameObject.Find ("box/corocco");
+		corocco.transform.position = startCroccoPos;
+		corocco.rigidbody2D.velocity = Vector2.zero;
 	}
 }
